@@ -84,6 +84,9 @@ public class ShootController : MonoBehaviour
                 if (bullet.GetComponent<Usable>() != null){
                     bullet.GetComponent<Usable>().Init(newicon);
                 }
+                if (bullet.GetComponent<Mask>() != null){
+                    bullet.GetComponent<Mask>().Init(newicon);
+                }
                 AudioManager.instance.Play("swoosh");
             }
         }

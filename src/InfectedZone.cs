@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InfectedZone : MonoBehaviour
+{
+    public void Clean(){
+        ScoreManager.instance.points++;
+        Destroy(gameObject);
+    }
+}
