@@ -1,5 +1,4 @@
-// The host: the engine's part for the stand-in. It builds the scenes in code, runs frames, and
-// hands each typed input to the script that the scene binds it to.
+// The host, the engine's part: it builds the scenes, runs frames and hands each input to the scripts.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -11,7 +10,6 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        // Without an address, the stand-in score server is started on loopback.
         Start(args.Length > 0 ? args[0] : new ScoreServer().url);
         for (string line; (line = Console.ReadLine()) != null;) Input(line);
     }

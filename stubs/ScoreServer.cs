@@ -1,5 +1,5 @@
-// Stand-in for the game's score server, which can't be had here: on a free loopback port it
-// answers every request 200, and prints and keeps the path and form fields of each POST.
+// Stand-in for the game's score server, on a loopback port: it answers every request 200, and
+// prints and keeps the path and form fields of each POST.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine, which can't run here: only the members that the game's scripts
-// call, with Unity's meaning. Not Unity; nothing is drawn, and a changed Text is printed instead.
+// Stand-in for the Unity engine: only what the scripts call, with Unity's meaning. Nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -232,8 +231,7 @@ namespace UnityEngine
             invokes.RemoveAll(c => !c.b);
             foreach (var c in invokes.Where(c => c.due <= Time.time).ToList())
             {
-                // A call that an earlier one cancelled is skipped; a repeat is queued before it runs,
-                // so that the call may cancel it.
+                // Skipped if cancelled; a repeat is queued first, so that the call may cancel it.
                 if (!invokes.Remove(c)) continue;
                 if (c.repeat > 0) invokes.Add((c.b, c.method, c.due + c.repeat, c.repeat));
                 Send(c.b, c.method);

@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test plays the start program's own scenes through its inputs; each returns the screen.
+// The tests play the start program's scenes through its inputs, and read the screen.
 public class GameTests
 {
     static readonly ScoreServer server = new ScoreServer();
@@ -72,7 +72,9 @@ public class GameTests
     [Fact]
     public void GelTreatsThePersonAtInfectionOneAndChlorineCleansTheZone()
     {
-        Assert.Contains("Points: 2", Street("item 1", "aim 0 1", "release", "item 1", "aim 0 -1", "release", "wait 1"));
+        string screen = Street("item 1", "aim 0 1", "release", "item 1", "aim 0 -1", "release", "wait 1");
+        Assert.Contains("Points: 2", screen);
+        Assert.DoesNotContain("Exception", screen);
         Assert.Null(GameObject.Find("InfectedZone"));
     }
 
@@ -112,6 +114,7 @@ public class GameTests
         Play("info", "wait 5", "info");
         Assert.False(Controller.instance.sendinfectedhome);
         Assert.Contains("Dialog: Al parecer", Play("wait 5"));
+        Assert.DoesNotContain("Lo logré", Play("wait 5"));
     }
 
     [Fact]
@@ -201,7 +204,7 @@ public class GameTests
     [Fact]
     public void WaterIsDrunkOnTouchingThePlayerOnly()
     {
-        Street("aim 1 1", "release", "wait 1");
+        Assert.DoesNotContain("Exception", Street("aim 1 1", "release", "wait 1"));
         Assert.NotNull(GameObject.Find("Water"));
         Play("walk 3 3");
         Assert.Equal(1, ScoreManager.instance.points);
