@@ -224,7 +224,7 @@ namespace UnityEngine
                         now.Add((cs[i], cs[j]));
             foreach ((Collider a, Collider b) in now.Where(p => !touching.Contains(p)))
                 Touch(a, b, a.isTrigger || b.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter");
-            foreach ((Collider a, Collider b) in touching.Where(p => !now.Contains(p) && p.Item1 && p.Item2))
+            foreach ((Collider a, Collider b) in touching.Where(p => !now.Contains(p) && p.Item1 && p.Item2 && (p.Item1.isTrigger || p.Item2.isTrigger)))
                 Touch(a, b, "OnTriggerExit");
             touching = now;
 
