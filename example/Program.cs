@@ -95,9 +95,10 @@ public static class Program
         fade.GetComponent<SelfDestruct>().time = 1;
         if (scene == "Coronavirus")
         {
-            New("Canvas", null, typeof(RectTransform)).GetComponent<RectTransform>().rect = new Rect { width = 800, height = 600 };
+            var canvas = New("Canvas", null, typeof(RectTransform)).GetComponent<RectTransform>();
+            canvas.rect = new Rect { width = 800, height = 600 };
             Add<Utilities>("Utilities").Fadeout_prefab = fade;
-            var button = New("Button", GameObject.Find("Canvas").transform, typeof(RectTransform), typeof(test)).GetComponent<RectTransform>();
+            var button = New("Button", canvas, typeof(RectTransform), typeof(test)).GetComponent<RectTransform>();
             button.rect = new Rect { width = 200, height = 50 };
             button.localPosition = new Vector3(400, 300, 0);
             return;
@@ -121,7 +122,7 @@ public static class Program
         controller.usable_icons = items.Select(id => New(id, prefabs, typeof(Hover))).ToArray();
         controller.icons = controller.usable_icons.Take(1).ToArray();
 
-        GameObject player = Body("Player", "Player", new Vector3(0, 0, 0), typeof(Player));
+        Player player = Body("Player", "Player", new Vector3(0, 0, 0), typeof(Player)).GetComponent<Player>();
         Collider scope = New("Scope", player.transform, typeof(Collider), typeof(Scope)).GetComponent<Collider>();
         scope.isTrigger = true;
         scope.radius = 3;
@@ -145,10 +146,10 @@ public static class Program
             var button = Add<ItemButton>(id, New("Slot", inventory).transform);
             button.item = id;
             button.shootController = shoot;
-            player.GetComponent<Player>().Inventory.Add(id);
-            player.GetComponent<Player>().InventoryUI.Add(button);
+            player.Inventory.Add(id);
+            player.InventoryUI.Add(button);
         }
-        player.GetComponent<Player>().InventoryUI[0].Press();
+        player.InventoryUI[0].Press();
 
         // Carriers: the one at infection 1 takes gel.
         foreach ((float x, float z, int infection) in new[] { (5, 0, 2), (0, 5, 1), (-5, 0, 2) })
@@ -168,7 +169,8 @@ public static class Program
         dialog.Panel = New("Panel", dialog.transform);
         dialog.Message_txt = Add<Text>("Dialog", dialog.Panel.transform);
         Hidden(dialog.Panel);
-        Add<Animator>("SystemMessage").gameObject.AddComponent<SystemMessage>().Message_txt = Add<Text>("System", GameObject.Find("SystemMessage").transform);
+        var message = New("SystemMessage", null, typeof(Animator), typeof(SystemMessage)).GetComponent<SystemMessage>();
+        message.Message_txt = Add<Text>("System", message.transform);
 
         var score = Add<SubmitScore>("ScorePanel");
         score.Score_txt = Add<Text>("Score", score.transform);
